@@ -1451,7 +1451,7 @@ namespace renvofen.micaps3
                                                     {
                                                         LineProperty lineprop = mval.property as LineProperty;
                                                         lsp.linecolor = lineprop.pLineColor;
-                                                        lsp.linetype = lineprop.pLineType;
+                                                        lsp.linetype = (LineType)lineprop.pLineType;
                                                         lsp.linewidth = lineprop.pLineWidth;
                                                         lsp.bIsShadow = false;
                                                         if (GlobalRes.bIsUseInteractiveReturnLine)
@@ -1771,7 +1771,7 @@ namespace renvofen.micaps3
                                                 LineProperty lineprop = mval.property as LineProperty;
                                                 if (lineprop == null) break;
                                                 lsp.linecolor = lineprop.pLineColor;
-                                                lsp.linetype = lineprop.pLineType;
+                                                lsp.linetype = (LineType)lineprop.pLineType;
                                                 lsp.linewidth = lineprop.pLineWidth;
                                                 lsp.bIsShadow = false;
                                                 if (GlobalRes.bIsUseInteractiveReturnLine)

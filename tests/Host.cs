@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using System.Text;
+using basic;
+using Micaps.AddIn.MainView;
+using Micaps.Base.Gui;
+using Micaps.Core;
+using renvofen.micaps3;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Diamond14.Tests
+{
+    // joins the add-in to the host stand-in as the host program does
+    public static class Host
+    {
+        public const string P = "RENVOFEN_MICAPS3_INTERACTIVE_";
+
+        public static C_Map Map
+        {
+            get { return ((IMicapsMainView)WorkspaceSingleton.Workspace.ActiveViewContent).Map; }
+        }
+
+        // a new interactive layer on an empty map, as Layer > New interactive layer makes it
+        public static C_Diamond14 NewLayer()
+        {
+            while (Map.GraphicsData.Layers.Count > 0)
+                Map.GraphicsData.RemoveLayer((C_ChartBase)Map.GraphicsData.Layers[0]);
+            GlobalLineSymbol.MousePool.count = 0;
+            GlobalRes.PickConOk = 0;
+            GlobalRes.bSelConOk = false;
+            AddInTree.ShowInteractiveLayerCommand().Execute(null);
+            return (C_Diamond14)Map.GraphicsData.ActiveChart;
+        }
+
+        // the host's mouse: tool chosen, then the event at pixel (x, y)
+        public static void Mouse(C_Diamond14 layer, string tool, int mouseId, int statusId, int x, int y)
+        {
+            GlobalRes.currentToolButtonSubID = tool;
+            layer.ProcessMouseEvent(mouseId, statusId, 0, x, y, tool);
+        }
+
+        public static void Click(C_Diamond14 layer, string tool, int x, int y)
+        {
+            Mouse(layer, tool, 0, 0, x, y);
+            Mouse(layer, tool, 0, 2, x, y);
+            Mouse(layer, tool, 0, 1, x, y);
+        }
+
+        public static string Save(C_Diamond14 layer)
+        {
+            GlobalRes.XMLSavePath = false;
+            MemoryStream ms = new MemoryStream();
+            StreamWriter sw = new StreamWriter(ms, Encoding.Default);
+            layer.SaveMicaps14(sw);
+            sw.Flush();
+            return Encoding.Default.GetString(ms.ToArray());
+        }
+    }
+}
