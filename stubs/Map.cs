@@ -136,6 +136,12 @@ namespace basic
             return bufferGraphics;
         }
 
+        // what the view shows
+        public Bitmap Picture
+        {
+            get { Buffer(); return buffer; }
+        }
+
         public GLGraphics GetGraphic()
         {
             return new GLGraphics(map, Buffer());

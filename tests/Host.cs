@@ -48,6 +48,31 @@ namespace Diamond14.Tests
             Mouse(layer, tool, 0, 1, x, y);
         }
 
+        // answers the next dialog of type T that opens: fill sets its controls and closes it
+        public static void Answer<T>(Action<T> fill) where T : System.Windows.Forms.Form
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 50;
+            timer.Tick += delegate
+            {
+                foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms)
+                {
+                    T dialog = f as T;
+                    if (dialog == null || !dialog.Visible) continue;
+                    timer.Stop();
+                    timer.Dispose();
+                    fill(dialog);
+                    return;
+                }
+            };
+            timer.Start();
+        }
+
+        public static T Item<T>(C_Diamond14 layer, int i) where T : C_InteractiveSymbol_Base
+        {
+            return (T)layer.symbols.items[i];
+        }
+
         public static string Save(C_Diamond14 layer)
         {
             GlobalRes.XMLSavePath = false;

@@ -131,7 +131,7 @@ namespace renvofen.micaps3
 				String[] imagefile={"sSolid.bmp","sDash.bmp","sDashDot.bmp","sDashDotDot.bmp","sDot.bmp"};
 				String FullPath=AppDomain.CurrentDomain.SetupInformation.ApplicationBase+"AddIns\\diamond14\\images\\";
 				for(int i=0;i<imagefile.Length;i++) t=t+FullPath+imagefile[i]+",";
-				return t;
+				return t+"::"+strlinetypeselect;
 			}
 			set{
 				if(ListDataLineType.strLineTypeName==null) return;
@@ -165,7 +165,7 @@ namespace renvofen.micaps3
 		{
 			String strval=null;
 			String[] imagefile={"sSolid.bmp","sDash.bmp","sDashDot.bmp","sDashDotDot.bmp","sDot.bmp"};
-			String temp=(String)e.Value;
+			String temp=System.Text.RegularExpressions.Regex.Replace((String)e.Value,".*::","");
 			String FullPath=AppDomain.CurrentDomain.SetupInformation.ApplicationBase+"modual\\diamond14\\images\\";
 			for(int i=0;i<5;i++)
 			{
