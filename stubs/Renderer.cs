@@ -54,6 +54,51 @@ namespace basic
                 g.DrawLines(pen, p);
         }
 
+        public void DrawLines(Color color, PointF[] points, float width, basic.OPENGL.Entities.LineType type)
+        {
+            if (points.Length < 2) return;
+            PointF[] p = new PointF[points.Length];
+            for (int i = 0; i < p.Length; i++) p[i] = Pixel(points[i].X, points[i].Y);
+            using (Pen pen = NewPen(color, width))
+            {
+                DashStyle[] styles = { DashStyle.Solid, DashStyle.Dash, DashStyle.DashDot, DashStyle.DashDotDot, DashStyle.Dot };
+                pen.DashStyle = styles[Math.Max(0, Math.Min((int)type, 4))];
+                g.DrawLines(pen, p);
+            }
+        }
+
+        private void Fill(Brush brush, PointF[] points)
+        {
+            if (points.Length < 3) return;
+            PointF[] p = new PointF[points.Length];
+            for (int i = 0; i < p.Length; i++) p[i] = Pixel(points[i].X, points[i].Y);
+            g.FillPolygon(brush, p);
+        }
+
+        public void FillPolygon(Color color, PointF[] points)
+        {
+            using (Brush b = new SolidBrush(color)) Fill(b, points);
+        }
+
+        public void FillPolygon(HatchStyle style, Color fore, Color back, PointF[] points)
+        {
+            using (Brush b = new HatchBrush(style, fore, back)) Fill(b, points);
+        }
+
+        // a linear gradient from fore to back at angle degrees across the polygon
+        public void FillPolygon(Color fore, Color back, float angle, PointF[] points)
+        {
+            if (points.Length < 3) return;
+            float x0 = float.MaxValue, y0 = float.MaxValue, x1 = float.MinValue, y1 = float.MinValue;
+            foreach (PointF m in points)
+            {
+                PointF p = Pixel(m.X, m.Y);
+                x0 = Math.Min(x0, p.X); y0 = Math.Min(y0, p.Y); x1 = Math.Max(x1, p.X); y1 = Math.Max(y1, p.Y);
+            }
+            RectangleF r = new RectangleF(x0, y0, Math.Max(x1 - x0, 1), Math.Max(y1 - y0, 1));
+            using (Brush b = new LinearGradientBrush(r, fore, back, angle)) Fill(b, points);
+        }
+
         // (x, y) is the centre, rx and ry the radii
         public void DrawEllipse(Color color, float x, float y, float rx, float ry)
         {

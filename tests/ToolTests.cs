@@ -77,6 +77,8 @@ namespace Diamond14.Tests
             Host.Click(layer, Host.P + "CaoXian", 100, 200);
             Host.Click(layer, Host.P + "CaoXian", 200, 220);
             Host.Mouse(layer, Host.P + "CaoXian", 2, 0, 200, 220);
+            foreach (SymbolButton b in GlobalRes.AllMutualButtons)
+                if (b.ID == Host.P + "CaoXian") ((LineProperty)b.property).strLineType = ListDataLineType.strLineTypeName[0];
             Assert.Equal(3, Host.Item<C_SurfacePlotSymbol>(layer, 0).kind);
             LineSimpleProp lsp = (LineSimpleProp)Host.Item<C_LineSymbol>(layer, 1).dataProperty;
             Assert.Equal(Color.Green, lsp.linecolor);
