@@ -25,13 +25,40 @@ namespace Diamond14.Tests
         // a new interactive layer on an empty map, as Layer > New interactive layer makes it
         public static C_Diamond14 NewLayer()
         {
+            Clear();
+            AddInTree.ShowInteractiveLayerCommand().Execute(null);
+            return (C_Diamond14)Map.GraphicsData.ActiveChart;
+        }
+
+        private static void Clear()
+        {
             while (Map.GraphicsData.Layers.Count > 0)
                 Map.GraphicsData.RemoveLayer((C_ChartBase)Map.GraphicsData.Layers[0]);
             GlobalLineSymbol.MousePool.count = 0;
             GlobalRes.PickConOk = 0;
             GlobalRes.bSelConOk = false;
-            AddInTree.ShowInteractiveLayerCommand().Execute(null);
-            return (C_Diamond14)Map.GraphicsData.ActiveChart;
+        }
+
+        // a file opened as File > Open opens it
+        public static C_Diamond14 Open(string text, string extension)
+        {
+            Clear();
+            string file = Path.Combine(Path.GetTempPath(), "diamond14test" + extension);
+            File.WriteAllText(file, text, Encoding.Default);
+            Micaps.AddIn.MainView.Models.Layer layer = (Micaps.AddIn.MainView.Models.Layer)AddInTree.Diamond14Binding().CreateLayerForFile(new Micaps.Base.OpenedFile(file));
+            Map.GraphicsData.AddLayer(layer.Chart);
+            return (C_Diamond14)layer.Chart;
+        }
+
+        // answers the host's value prompt
+        public static void AnswerValue(string value)
+        {
+            Answer<System.Windows.Forms.Form>(f =>
+            {
+                foreach (System.Windows.Forms.Control c in f.Controls)
+                    if (c is System.Windows.Forms.TextBox) c.Text = value;
+                ((System.Windows.Forms.Button)f.AcceptButton).PerformClick();
+            });
         }
 
         // the host's mouse: tool chosen, then the event at pixel (x, y)
