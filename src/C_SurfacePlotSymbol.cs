@@ -2224,7 +2224,7 @@ namespace renvofen.micaps3
             style.AppendChild(anlge);
             System.Xml.XmlElement points = xmlDoc.CreateElement("", "Point", "");
             element.AppendChild(points);
-            PointF[] p1 = (PointF[])data;
+            PointF[] p1 = data is TextSymbol ? new PointF[] { ((TextSymbol)data).postion } : (PointF[])data;
             System.Xml.XmlElement point = xmlDoc.CreateElement("", "coordinates", "");
             int k;
             for (k = 0; k < p1.Length; k++)

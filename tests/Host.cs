@@ -107,7 +107,8 @@ namespace Diamond14.Tests
             StreamWriter sw = new StreamWriter(ms, Encoding.Default);
             layer.SaveMicaps14(sw);
             sw.Flush();
-            return Encoding.Default.GetString(ms.ToArray());
+            ms.Position = 0;
+            return new StreamReader(ms, Encoding.Default).ReadToEnd();
         }
     }
 }
