@@ -14,9 +14,10 @@ namespace renvofen.maplayers.helper
             this.end = end;
         }
 
+        // the names that the object's own property lists
         private string[] Names(ITypeDescriptorContext context)
         {
-            string all = context == null || context.Instance == null ? "" : (string)context.PropertyDescriptor.GetValue(context.Instance);
+            string all = context == null || context.Instance == null ? "" : (string)TypeDescriptor.GetProperties(context.Instance)[context.PropertyDescriptor.Name].GetValue(context.Instance);
             int i = all.IndexOf(end);
             if (i >= 0) all = all.Substring(0, i);
             return all.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
@@ -35,15 +36,6 @@ namespace renvofen.maplayers.helper
         public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
         {
             return new StandardValuesCollection(Names(context));
-        }
-
-        // the grid shows the selected name, that is what follows "::"
-        public override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, Type destinationType)
-        {
-            string s = value as string;
-            if (destinationType == typeof(string) && s != null && s.Contains("::"))
-                return s.Substring(s.IndexOf("::") + 2);
-            return base.ConvertTo(context, culture, value, destinationType);
         }
     }
 

@@ -1,6 +1,8 @@
 // Stand-in for the MICAPS 3 application framework (Micaps.* libraries): commands, workspace, layer
 // bindings, property-window attributes and the local message bus, as far as the Diamond14 add-in uses them.
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using basic;
 using renvofen.micaps3;
@@ -87,6 +89,70 @@ namespace Micaps.Base.Gui.ToolWindows.PropertyWindow
         public PropertyOrderAttribute(int order)
         {
             Order = order;
+        }
+    }
+
+    // what the property window shows of an object: its properties in their PropertyOrder, and of a
+    // "name1,name2,...::selected" list only the selected name
+    public class GlobalizedObject : CustomTypeDescriptor
+    {
+        private object target;
+
+        public GlobalizedObject(object target)
+            : base(TypeDescriptor.GetProvider(target).GetTypeDescriptor(target))
+        {
+            this.target = target;
+        }
+
+        public override object GetPropertyOwner(PropertyDescriptor pd)
+        {
+            return target;
+        }
+
+        public override PropertyDescriptorCollection GetProperties(Attribute[] attributes)
+        {
+            List<PropertyDescriptor> list = new List<PropertyDescriptor>();
+            foreach (PropertyDescriptor pd in TypeDescriptor.GetProperties(target, attributes))
+                list.Add(new ShownProperty(pd));
+            list.Sort(delegate(PropertyDescriptor a, PropertyDescriptor b)
+            {
+                PropertyOrderAttribute x = (PropertyOrderAttribute)a.Attributes[typeof(PropertyOrderAttribute)];
+                PropertyOrderAttribute y = (PropertyOrderAttribute)b.Attributes[typeof(PropertyOrderAttribute)];
+                int c = (x == null ? int.MaxValue : x.Order).CompareTo(y == null ? int.MaxValue : y.Order);
+                return c != 0 ? c : string.Compare(a.Name, b.Name, StringComparison.Ordinal);
+            });
+            return new PropertyDescriptorCollection(list.ToArray());
+        }
+
+        public override PropertyDescriptorCollection GetProperties()
+        {
+            return GetProperties(null);
+        }
+
+        private class ShownProperty : PropertyDescriptor
+        {
+            private PropertyDescriptor inner;
+
+            public ShownProperty(PropertyDescriptor inner)
+                : base(inner)
+            {
+                this.inner = inner;
+            }
+
+            public override object GetValue(object component)
+            {
+                object value = inner.GetValue(component);
+                string s = value as string;
+                return s != null && s.Contains("::") ? s.Substring(s.IndexOf("::") + 2) : value;
+            }
+
+            public override void SetValue(object component, object value) { inner.SetValue(component, value); }
+            public override bool CanResetValue(object component) { return inner.CanResetValue(component); }
+            public override void ResetValue(object component) { inner.ResetValue(component); }
+            public override bool ShouldSerializeValue(object component) { return inner.ShouldSerializeValue(component); }
+            public override Type ComponentType { get { return inner.ComponentType; } }
+            public override bool IsReadOnly { get { return inner.IsReadOnly; } }
+            public override Type PropertyType { get { return inner.PropertyType; } }
         }
     }
 }

@@ -34,9 +34,15 @@ namespace basic
             return map.MemToPixel(x + gl.offsetX, y + gl.offsetY);
         }
 
+        // lines and texts are drawn without blending: a colour's alpha of 0 does not hide them
+        private static Color Ink(Color color)
+        {
+            return color.A == 0 ? Color.FromArgb(255, color) : color;
+        }
+
         private Pen NewPen(Color color, float width)
         {
-            return new Pen(color, Math.Max(width, 1f));
+            return new Pen(Ink(color), Math.Max(width, 1f));
         }
 
         public void DrawLine(Color color, float x1, float y1, float x2, float y2, float width)
@@ -131,7 +137,7 @@ namespace basic
         public void DrawString(string text, Font font, Color color, float x, float y)
         {
             PointF p = Pixel(x, y);
-            using (Brush b = new SolidBrush(color))
+            using (Brush b = new SolidBrush(Ink(color)))
                 g.DrawString(text ?? "", font, b, p.X, p.Y - MeasureString(text, font).Height);
         }
 
@@ -141,7 +147,7 @@ namespace basic
             GraphicsState state = g.Save();
             g.TranslateTransform(p.X, p.Y);
             g.RotateTransform(-angle);
-            using (Brush b = new SolidBrush(brush.color))
+            using (Brush b = new SolidBrush(Ink(brush.color)))
                 g.DrawString(text ?? "", font, b, 0, -MeasureString(text, font).Height);
             g.Restore(state);
         }
@@ -161,7 +167,7 @@ namespace basic
             float dx = (float)Math.Cos(a), dy = -(float)Math.Sin(a);
             PointF end = new PointF(p0.X + dx * len, p0.Y + dy * len);
             using (Pen pen = NewPen(color, width))
-            using (Brush brush = new SolidBrush(color))
+            using (Brush brush = new SolidBrush(Ink(color)))
             {
                 g.DrawLine(pen, p0, end);
                 float bx = -dy, by = dx, pos = len;
@@ -186,7 +192,7 @@ namespace basic
         {
             PointF p = Pixel(x, y);
             using (Font font = new Font(FontFamily.GenericSansSerif, Math.Max(20 * height, 6f), FontStyle.Bold))
-            using (Brush b = new SolidBrush(color))
+            using (Brush b = new SolidBrush(Ink(color)))
             {
                 SizeF size = g.MeasureString(text, font);
                 g.DrawString(text, font, b, p.X - size.Width / 2, p.Y - size.Height / 2);
@@ -200,7 +206,7 @@ namespace basic
             float r = 24 * scale;
             using (Pen pen = NewPen(color, width))
             using (Font font = new Font(FontFamily.GenericSansSerif, 7f))
-            using (Brush b = new SolidBrush(color))
+            using (Brush b = new SolidBrush(Ink(color)))
             {
                 g.DrawEllipse(pen, p.X, p.Y, 2 * r, 2 * r);
                 g.DrawString(id.ToString(), font, b, p.X + 2, p.Y + r / 2);

@@ -13,6 +13,7 @@ using Micaps.AddIn.MainView;
 using Micaps.AddIn.MainView.Models;
 using Micaps.Base;
 using Micaps.Base.Gui;
+using Micaps.Base.Gui.ToolWindows.PropertyWindow;
 using Micaps.Core;
 using renvofen.micaps3;
 
@@ -73,7 +74,7 @@ namespace Micaps.Host
                 GlobalRes.currentToolButtonSubID = id;
                 grid.SelectedObject = null;
                 foreach (SymbolButton b in GlobalRes.AllMutualButtons)
-                    if (b.ID == id) grid.SelectedObject = b.property;
+                    if (b.ID == id && b.property != null) grid.SelectedObject = new GlobalizedObject(b.property);
             };
             grid.PropertyValueChanged += delegate { Map.ViewWidget.RefreshPainter(); };
 

@@ -165,7 +165,7 @@ namespace renvofen.micaps3
 		{
 			String strval=null;
 			String[] imagefile={"sSolid.bmp","sDash.bmp","sDashDot.bmp","sDashDotDot.bmp","sDot.bmp"};
-			String temp=System.Text.RegularExpressions.Regex.Replace((String)e.Value,".*::","");
+			String temp=(String)e.Value;
 			String FullPath=AppDomain.CurrentDomain.SetupInformation.ApplicationBase+"modual\\diamond14\\images\\";
 			for(int i=0;i<5;i++)
 			{
