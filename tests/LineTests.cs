@@ -56,6 +56,36 @@ namespace Diamond14.Tests
         }
 
         [Fact]
+        public void LinePropertiesAndTextFontAreChanged()
+        {
+            C_Diamond14 layer = Host.NewLayer();
+            DrawLine(layer, "CaoXian", 100, 200, 200, 200);
+            Host.Click(layer, Host.P + "GD", 300, 300);
+            GlobalRes.CurrentMutualLineColor = Color.Orange;
+            GlobalRes.currentTextFont = new Font("Arial", 40);
+            Host.Click(layer, Host.P + "ModifyLineColor", 150, 200);
+            Host.Map.ViewWidget.RefreshPainter();
+            Host.Click(layer, Host.P + "ModifyFontSize", 300, 300);
+            Assert.Equal(Color.Orange, ((LineSimpleProp)((C_LineSymbol)layer.symbols.items[0]).dataProperty).linecolor);
+            Assert.Equal(40, ((TextSymbol)Host.Item<C_SurfacePlotSymbol>(layer, 1).data).font.Size);
+        }
+
+        [Fact]
+        public void TroughLinesAreCollectedAndDeleted()
+        {
+            C_Diamond14 layer = Host.NewLayer();
+            DrawLine(layer, "CaoXian", 100, 200, 200, 200);
+            DrawLine(layer, "LengFengM", 100, 300, 200, 300);
+            DrawLine(layer, "CaoXian", 100, 400, 200, 400);
+            layer.symbols.GetAllCommonClosedLine(null, null);
+            Assert.Equal(2, GlobalRes.CurrentEditLayerClosedLine.Count);
+            Assert.Equal(new PointF(80, 20), ((InteractiveLineItem)GlobalRes.CurrentEditLayerClosedLine[1]).pts[0]);
+            layer.symbols.DeleteAllCommonClosedLine(null, null);
+            Assert.Single(layer.symbols.items);
+            Assert.Equal(Host.P + "LengFengM", ((C_LineSymbol)layer.symbols.items[0]).GlobalMicapsID);
+        }
+
+        [Fact]
         public void EachKindOfLineIsSavedInItsSection()
         {
             C_Diamond14 layer = Host.NewLayer();
