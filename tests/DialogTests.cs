@@ -11,14 +11,8 @@ namespace Diamond14.Tests
         public void GridIsInterpolatedBetweenContours()
         {
             C_Diamond14 layer = Host.NewLayer();
-            string create = Host.P + "ISOLINECreate";
-            foreach (int y in new int[] { 300, 200 })
-            {
-                Host.Click(layer, create, 100, y);
-                Host.Click(layer, create, 500, y);
-                Host.AnswerValue(y == 300 ? "10" : "20");
-                Host.Mouse(layer, create, 2, 0, 500, y);
-            }
+            Host.Contour(layer, "ISOLINECreate", "10", 100, 300, 500, 300);
+            Host.Contour(layer, "ISOLINECreate", "20", 100, 200, 500, 200);
             float[] grid = null;
             Host.Answer<gridedSave>(d =>
             {

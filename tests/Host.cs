@@ -50,6 +50,15 @@ namespace Diamond14.Tests
             return (C_Diamond14)layer.Chart;
         }
 
+        // a contour drawn with a contour tool through the points (x, y, ...) and given its value
+        public static void Contour(C_Diamond14 layer, string tool, string value, params int[] xy)
+        {
+            for (int i = 0; i < xy.Length; i += 2)
+                Click(layer, P + tool, xy[i], xy[i + 1]);
+            AnswerValue(value);
+            Mouse(layer, P + tool, 2, 0, xy[xy.Length - 2], xy[xy.Length - 1]);
+        }
+
         // answers the host's value prompt
         public static void AnswerValue(string value)
         {

@@ -48,17 +48,8 @@ namespace Diamond14.Tests
         public void CreatedContoursAreSaved()
         {
             C_Diamond14 layer = Host.NewLayer();
-            string create = Host.P + "ISOLINECreate";
-            Host.Click(layer, create, 100, 100);
-            Host.Click(layer, create, 200, 100);
-            Host.Click(layer, create, 300, 120);
-            Host.AnswerValue("588");
-            Host.Mouse(layer, create, 2, 0, 300, 120);
-            Host.Click(layer, create + "Closed", 100, 200);
-            Host.Click(layer, create + "Closed", 200, 200);
-            Host.Click(layer, create + "Closed", 200, 300);
-            Host.AnswerValue("20");
-            Host.Mouse(layer, create + "Closed", 2, 0, 200, 300);
+            Host.Contour(layer, "ISOLINECreate", "588", 100, 100, 200, 100, 300, 120);
+            Host.Contour(layer, "ISOLINECreateClosed", "20", 100, 200, 200, 200, 200, 300);
             string text = Host.Save(layer).Replace(Environment.NewLine, "\n");
             Assert.Contains("\nLINES: 1 \n3 3 80 50 0 90 50 0 100 48 0\n588 1 90 50 0\n", text);
             Assert.Contains("\nCLOSED_CONTOURS: 1 \n3 4 80 40 0 90 40 0 90 30 0 80 40 0\n20 1 90 30 0\n", text);
@@ -68,12 +59,7 @@ namespace Diamond14.Tests
         public void AreaAndCutToolsWorkOnAContour()
         {
             C_Diamond14 layer = Host.NewLayer();
-            string create = Host.P + "ISOLINECreateClosed";
-            Host.Click(layer, create, 100, 200);
-            Host.Click(layer, create, 200, 200);
-            Host.Click(layer, create, 200, 300);
-            Host.AnswerValue("20");
-            Host.Mouse(layer, create, 2, 0, 200, 300);
+            Host.Contour(layer, "ISOLINECreateClosed", "20", 100, 200, 200, 200, 200, 300);
             GlobalRes.noMessageBox = true;
             Host.Click(layer, Host.P + "ISOLINESingelCalArea", 180, 230);
             GlobalRes.noMessageBox = false;
