@@ -496,7 +496,7 @@ namespace renvofen.micaps3
 
         #region 存储micaps14
         //第14类数据中的线代码，与C_Interactive.ReadLineSymbol14、ReadAreaSymbol14对应
-        public int Micaps14Code()
+        private int Micaps14Code()
         {
             switch (GlobalMicapsID)
             {

@@ -29,7 +29,7 @@ namespace basic
             g.SmoothingMode = SmoothingMode.AntiAlias;
         }
 
-        public PointF Pixel(float x, float y)
+        private PointF Pixel(float x, float y)
         {
             return map.MemToPixel(x + gl.offsetX, y + gl.offsetY);
         }

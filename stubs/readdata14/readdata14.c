@@ -201,8 +201,7 @@ float *ReadMicapsData14(const char *filename, float **linesympt, float **closeco
                     rest_of_line(&s, &tl);
                     ipush(&sym_txt, sym_all.n);
                     cappend(&sym_all, s, tl);
-                    cappend(&sym_all, "", 0);
-                    sym_all.n++;
+                    sym_all.n++; /* keeps the terminating 0 */
                 } else {
                     v = num();
                     ipush(&sym_txt, -1);
