@@ -40,6 +40,13 @@ namespace basic
             return color.A == 0 ? Color.FromArgb(255, color) : color;
         }
 
+        private PointF[] Pixels(PointF[] points)
+        {
+            PointF[] p = new PointF[points.Length];
+            for (int i = 0; i < p.Length; i++) p[i] = Pixel(points[i].X, points[i].Y);
+            return p;
+        }
+
         private Pen NewPen(Color color, float width)
         {
             return new Pen(Ink(color), Math.Max(width, 1f));
@@ -54,8 +61,7 @@ namespace basic
         public void DrawLines(Color color, PointF[] points, float width)
         {
             if (points.Length < 2) return;
-            PointF[] p = new PointF[points.Length];
-            for (int i = 0; i < p.Length; i++) p[i] = Pixel(points[i].X, points[i].Y);
+            PointF[] p = Pixels(points);
             using (Pen pen = NewPen(color, width))
                 g.DrawLines(pen, p);
         }
@@ -63,8 +69,7 @@ namespace basic
         public void DrawLines(Color color, PointF[] points, float width, basic.OPENGL.Entities.LineType type)
         {
             if (points.Length < 2) return;
-            PointF[] p = new PointF[points.Length];
-            for (int i = 0; i < p.Length; i++) p[i] = Pixel(points[i].X, points[i].Y);
+            PointF[] p = Pixels(points);
             using (Pen pen = NewPen(color, width))
             {
                 DashStyle[] styles = { DashStyle.Solid, DashStyle.Dash, DashStyle.DashDot, DashStyle.DashDotDot, DashStyle.Dot };
@@ -76,8 +81,7 @@ namespace basic
         private void Fill(Brush brush, PointF[] points)
         {
             if (points.Length < 3) return;
-            PointF[] p = new PointF[points.Length];
-            for (int i = 0; i < p.Length; i++) p[i] = Pixel(points[i].X, points[i].Y);
+            PointF[] p = Pixels(points);
             g.FillPolygon(brush, p);
         }
 
