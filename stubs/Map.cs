@@ -165,7 +165,7 @@ namespace basic
             Invalidate();
         }
 
-        // mouse codes of the host: (0, 0) left down, (0, 3) drag, (0, 2) left up, (0, 1) left click,
+        // mouse codes of the host: (0, 0) left down, (0, 3) drag, (0, 2) left up, then (0, 1) left click,
         // (2, 0) right down, (1, 2) and (3, 5) a plain move
         private void Send(int mouseId, int statusId, MouseEventArgs e)
         {
@@ -200,13 +200,7 @@ namespace basic
         protected override void OnMouseUp(MouseEventArgs e)
         {
             base.OnMouseUp(e);
-            if (e.Button == MouseButtons.Left) Send(0, 2, e);
-        }
-
-        protected override void OnMouseClick(MouseEventArgs e)
-        {
-            base.OnMouseClick(e);
-            if (e.Button == MouseButtons.Left) Send(0, 1, e);
+            if (e.Button == MouseButtons.Left) { Send(0, 2, e); Send(0, 1, e); }
         }
     }
 

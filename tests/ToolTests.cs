@@ -1,5 +1,7 @@
 using System;
 using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
 using renvofen.micaps3;
 using Xunit;
 
@@ -42,21 +44,28 @@ namespace Diamond14.Tests
             Assert.Equal("高空急流", ((TextSymbol)Host.Item<C_SurfacePlotSymbol>(layer, 1).data).text);
         }
 
+        // the map view's own mouse handlers, in the order WinForms raises them
+        private static void View(string handler, MouseButtons button, int x, int y)
+        {
+            typeof(basic.MapView).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(Host.Map.ViewWidget, new object[] { new MouseEventArgs(button, 1, x, y, 0) });
+        }
+
         [Fact]
         public void CutToolDragsAndDeletesASymbol()
         {
             C_Diamond14 layer = Host.NewLayer();
             Host.Click(layer, Host.P + "XiaoYu", 100, 100);
-            string cut = "RENVOFEN_MICAPS3_MAIN_CUT";
-            Host.Mouse(layer, cut, 0, 0, 102, 101);
-            Host.Mouse(layer, cut, 0, 3, 120, 110);
-            Host.Mouse(layer, cut, 0, 3, 132, 121);
-            Host.Mouse(layer, cut, 0, 2, 132, 121);
-            Host.Mouse(layer, cut, 0, 1, 132, 121);
+            GlobalRes.currentToolButtonSubID = "RENVOFEN_MICAPS3_MAIN_CUT";
+            View("OnMouseDown", MouseButtons.Left, 102, 101);
+            View("OnMouseMove", MouseButtons.Left, 120, 110);
+            View("OnMouseMove", MouseButtons.Left, 132, 121);
+            View("OnMouseClick", MouseButtons.Left, 132, 121);
+            View("OnMouseUp", MouseButtons.Left, 132, 121);
             PointF p = ((PointF[])Host.Item<C_SurfacePlotSymbol>(layer, 0).data)[0];
             Assert.Equal(83, p.X, 3);
             Assert.Equal(48, p.Y, 3);
-            Host.Mouse(layer, cut, 2, 0, 130, 120);
+            View("OnMouseDown", MouseButtons.Right, 130, 120);
             Assert.Empty(layer.symbols.items);
         }
 
