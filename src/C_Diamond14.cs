@@ -518,7 +518,7 @@ namespace renvofen.micaps3
                     }
                 }
             }
-            if ((line[line.Length - 1] >= '0' && line[line.Length - 1] <= '9'))
+            if (line[line.Length - 1] >= '!' && line[line.Length - 1] <= '~')
             {
                 results[location] = line.Substring(left, line.Length - left);
                 location++;
@@ -1170,7 +1170,7 @@ namespace renvofen.micaps3
                         g = (int)fillarea[pos++];
                         b = (int)fillarea[pos++];
                         tc = (int)fillarea[pos++];
-                        disaterCol[i] = Color.FromArgb(r, g, b, tc);
+                        disaterCol[i] = Color.FromArgb(tc, r, g, b);
                     }
                     float transparency = fillarea[pos++];
                     int trans = (int)fillarea[pos++];
@@ -1344,7 +1344,7 @@ namespace renvofen.micaps3
         }
         public void Undo(UndoStruct us0)
         {
-            if (us0.chartSerialNo != chartSerialNo &&
+            if (us0.chartSerialNo != chartSerialNo ||
                 us0.operationNo != (undoList[undoList.Count - 1] as UndoStruct2).operationNo) return;
             UndoStruct2 us2 = undoList[undoList.Count - 1] as UndoStruct2;
             UndoStruct us1 = new UndoStruct();

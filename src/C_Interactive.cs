@@ -249,7 +249,7 @@ namespace renvofen.micaps3
         public void deleteMutualLayerId(int id)
         {
             int count = GlobalRes.MutualLayerId.Count;
-            for (int i = 1; i < count; i++)
+            for (int i = 0; i < count; i++)
             {
                 if ((int)GlobalRes.MutualLayerId[i] == id)
                 {
@@ -382,6 +382,7 @@ namespace renvofen.micaps3
             catch (Exception e)
             {
                 Console.Write(e.Message);
+                return null;
             }
             return content;
         }
@@ -447,8 +448,8 @@ namespace renvofen.micaps3
             if (GlobalLineSymbol.MousePool.count == 0)
             {
                 StreamWriter sw = new StreamWriter("c:\\m14temp1.dat", false, Encoding.GetEncoding("GBK"));
-                ((IInteractive)MYOBJ).SaveMicaps14(sw);
-                sw.Close();
+                try { ((IInteractive)MYOBJ).SaveMicaps14(sw); }
+                finally { sw.Close(); }
                 gridedSave gs = new gridedSave();
                 if (gs.ShowDialog() == DialogResult.OK)
                 {
@@ -466,6 +467,7 @@ namespace renvofen.micaps3
                     method.Invoke(MYOBJ, new object[] { gridval, sLon, sLat, eLon, eLat, inLon, inLat });
                     map.ViewWidget.RefreshPainter();
                 }
+                else gs.Dispose();
                 GlobalLineSymbol.MousePool.count = 1;
             }
         }
@@ -1826,7 +1828,7 @@ namespace renvofen.micaps3
                                     if (GlobalLineSymbol.MousePool.count > 1 && ismooth == 0)
                                     {
                                         ismooth = 3;
-                                        float disBtTwoPoints = GlobalRes.Distance(ptt[0], ptt[1]) / map.ScalefX;
+                                        float disBtTwoPoints = GlobalRes.Distance(ptt[0], ptt[1]) * map.ScalefX;
                                         if (disBtTwoPoints > 50 && disBtTwoPoints <= 300)
                                         {
                                             ismooth = 6;
@@ -2850,6 +2852,11 @@ namespace renvofen.micaps3
                                         }
                                         cis.dataProperty = lsp;
                                     }
+                                    cis.strdata = PickCis.strdata;
+                                    cis.StrLabel = PickCis.StrLabel;
+                                    cis.StrColor = PickCis.StrColor;
+                                    cis.StrptNum = PickCis.StrptNum;
+                                    cis.StrFont = PickCis.StrFont;
                                     cis.selected = false;
                                     cis.selectedLock = false;
                                     cis.type = 1;
@@ -2857,7 +2864,7 @@ namespace renvofen.micaps3
                                     cis.strObjSubjectName = PickCis.strObjSubjectName;
                                     GlobalUndo.FireOperationCompleted(chartSerialNo, items, cutList,
                                               an, cis, PickCis, GlobalUndo.OperationType.Modify);
-                                    GlobalRes.CurrentInteractiveLinePt = GlobalLineSymbol.ConPoint;
+                                    GlobalRes.CurrentInteractiveLinePt = (PointF[])cis.data;
                                     if (GlobalRes.bIsUseInteractiveReturnLine && GlobalRes.currentUseInteractiveModualObject != null)
                                         GlobalRes.currentUseInteractiveModualObject.AfterUseEditLineSelected();
                                     map.ViewWidget.RefreshPainter();
@@ -3946,7 +3953,7 @@ namespace renvofen.micaps3
         }
         public void Undo(UndoStruct us0)
         {
-            if (us0.chartSerialNo != chartSerialNo && us0.operationNo != (cutList[cutList.Count - 1] as UndoStruct).operationNo) return;
+            if (us0.chartSerialNo != chartSerialNo || us0.operationNo != (cutList[cutList.Count - 1] as UndoStruct).operationNo) return;
             GlobalUndo.FireOperationCompleted(chartSerialNo, items, cutList, an,
                                               null, null, GlobalUndo.OperationType.RemoveLast);
         }
@@ -4015,11 +4022,12 @@ namespace renvofen.micaps3
                 {
                     int size = this.sequence * 5 + 5;
                     using (Graphics pDC = ((Control)map.ViewWidget).CreateGraphics())
+                    using (Pen pen = new Pen(System.Drawing.Color.Red, 2))
                     {
                         PointF[] ptf = tmp.data as PointF[];
                         float xt, yt;
                         map.ScrTY(ptf[0].X, ptf[0].Y, out xt, out yt);
-                        pDC.DrawEllipse(new Pen(System.Drawing.Color.Red, 2),
+                        pDC.DrawEllipse(pen,
                             xt - size / 2, yt - size / 2, (float)size, (float)size);
                     }
                 }

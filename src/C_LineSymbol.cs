@@ -126,6 +126,7 @@ namespace renvofen.micaps3
                     map.MemTY(sp[i].X, sp[i].Y, out x, out y);
                     g.DrawString(this.StrLabel, font, col, x + this.deltaX, y + this.deltaY);
                 }
+                if (this.StrFont == null) font.Dispose();
             }
         }
 

@@ -1871,7 +1871,7 @@ namespace renvofen.micaps3
             }
             else
             {
-                Pen pen = new Pen(new SolidBrush(Color.FromArgb(92, 170, 232)));
+                Pen pen = new Pen(Color.FromArgb(92, 170, 232));
                 if (property != null)
                 {
                     pen.Color = property.linecolor;
@@ -2410,8 +2410,8 @@ namespace renvofen.micaps3
                             cx = symbol.postion.X;
                             cy = symbol.postion.Y;
                             float px, py, rx, ry;
-                            px = (int)(-this.rectf.Height * (float)Math.Sin(symbol.angle * Math.PI / 180.0f) / 2.0f + cx);
-                            py = (int)(this.rectf.Height * (float)Math.Cos(symbol.angle * Math.PI / 180.0f) / 2.0f + cy);
+                            px = (int)(-this.rectf.Width * (float)Math.Cos(symbol.angle * Math.PI / 180.0f) / 2.0f + cx);
+                            py = (int)(this.rectf.Width * (float)Math.Sin(symbol.angle * Math.PI / 180.0f) / 2.0f + cy);
                             rx = (int)(cx + this.rectf.Width * (float)Math.Cos(-symbol.angle * Math.PI / 180.0f) / 2.0f);
                             ry = (int)(cy + this.rectf.Width * (float)Math.Sin(-symbol.angle * Math.PI / 180.0f) / 2.0f);
                             float lastx, lasty;

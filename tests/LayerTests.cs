@@ -36,6 +36,13 @@ namespace Diamond14.Tests
             Host.Map.GraphicsData.Undo();
             Assert.Single(layer.symbols.items);
             Assert.Equal(Host.P + "XiaoYu", ((C_InteractiveSymbol_Base)layer.symbols.items[0]).GlobalMicapsID);
+
+            // an undo meant for another layer leaves an empty layer alone
+            UndoStruct us = new UndoStruct();
+            us.chartSerialNo = layer.chartSerialNo;
+            Micaps.Core.AddInTree.ShowInteractiveLayerCommand().Execute(null);
+            ((C_Diamond14)Host.Map.GraphicsData.ActiveChart).Undo(us);
+            Assert.Single(layer.symbols.items);
         }
     }
 }

@@ -53,6 +53,11 @@ namespace Diamond14.Tests
             C_LineSymbol line = (C_LineSymbol)layer.symbols.items[0];
             Assert.Equal("500", line.StrLabel);
             Assert.Equal(1, line.StrptNum);
+
+            Host.Click(layer, Host.P + "ModifyLineWidth", 150, 200);
+            line = (C_LineSymbol)layer.symbols.items[0];
+            Assert.Equal("500", line.StrLabel);
+            Assert.Equal(1, line.StrptNum);
         }
 
         [Fact]

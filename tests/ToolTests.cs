@@ -114,9 +114,24 @@ namespace Diamond14.Tests
             for (int x = 270; x < 330; x++)
                 for (int y = 280; y < 320; y++)
                     if (picture.GetPixel(x, y).R > 200 && picture.GetPixel(x, y).G < 80) red++;
-            foreach (SymbolButton b in GlobalRes.AllMutualButtons)
-                if (b.ID == Host.P + "ZhuShi") ((TextProperty)b.property).pTxtLock = false;
             Assert.True(red > 10);
+
+            // the right button turns the text upright, then picks it along its own axis
+            TextProperty tp = null;
+            foreach (SymbolButton b in GlobalRes.AllMutualButtons)
+                if (b.ID == Host.P + "ZhuShi") tp = (TextProperty)b.property;
+            tp.pTxtAngle = 90;
+            Host.Mouse(layer, Host.P + "ZhuShi", 2, 0, 300, 300);
+            Host.Map.ViewWidget.RefreshPainter();
+            C_SurfacePlotSymbol text = Host.Item<C_SurfacePlotSymbol>(layer, 0);
+            float width = ((RectangleF)typeof(C_SurfacePlotSymbol).GetField("rectf", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(text)).Width;
+            tp.pTxtColor = Color.Blue;
+            Host.Mouse(layer, Host.P + "ZhuShi", 2, 0, 300, 300 + (int)(0.35f * width));
+            TextSymbol ts = (TextSymbol)Host.Item<C_SurfacePlotSymbol>(layer, 0).data;
+            tp.pTxtLock = false;
+            tp.pTxtAngle = 0;
+            Assert.Equal(90, ts.angle);
+            Assert.Equal(Color.Blue, ts.color);
         }
 
         [Fact]

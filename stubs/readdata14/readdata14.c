@@ -263,11 +263,7 @@ float *ReadMicapsData14(const char *filename, float **linesympt, float **closeco
                 points(&fill, np);
                 fpush(&fill, num());
                 for (int c = 0; c < 3; c++) {
-                    float r = num(), g = num(), b = num(), a = num();
-                    fpush(&fill, a);
-                    fpush(&fill, r);
-                    fpush(&fill, g);
-                    fpush(&fill, b);
+                    for (int k = 0; k < 4; k++) fpush(&fill, num()); /* r g b a */
                 }
                 fpush(&fill, num());
                 fpush(&fill, num());

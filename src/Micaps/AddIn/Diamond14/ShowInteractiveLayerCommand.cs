@@ -60,6 +60,7 @@ namespace Micaps.AddIn.Diamond14
 			IRenderView rView = Micaps.Base.Gui.WorkspaceSingleton.Workspace.ActiveViewContent as IRenderView ;
 			IMicapsMainView Mview=rView as IMicapsMainView;
 			
+			if(Mview!=null)
 			foreach(Object obj in Mview.Map.GraphicsData.MutualList)
             {
                 C_ChartBase lay=obj as C_ChartBase; 
@@ -166,6 +167,7 @@ namespace renvofen.micaps3
 			String strval=null;
 			String[] imagefile={"sSolid.bmp","sDash.bmp","sDashDot.bmp","sDashDotDot.bmp","sDot.bmp"};
 			String temp=(String)e.Value;
+			if(temp.Contains("::")) temp=temp.Substring(temp.IndexOf("::")+2);
 			String FullPath=AppDomain.CurrentDomain.SetupInformation.ApplicationBase+"modual\\diamond14\\images\\";
 			for(int i=0;i<5;i++)
 			{
