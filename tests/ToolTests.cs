@@ -98,12 +98,11 @@ namespace Diamond14.Tests
         public void ScreenTextIsDrawnAfterEachPaint()
         {
             C_Diamond14 layer = Host.NewLayer();
+            TextProperty tp = null;
             foreach (SymbolButton b in GlobalRes.AllMutualButtons)
-                if (b.ID == Host.P + "ZhuShi")
-                {
-                    ((TextProperty)b.property).pTxtLock = true;
-                    ((TextProperty)b.property).pTxtColor = Color.FromArgb(255, 0, 0);
-                }
+                if (b.ID == Host.P + "ZhuShi") tp = (TextProperty)b.property;
+            tp.pTxtLock = true;
+            tp.pTxtColor = Color.FromArgb(255, 0, 0);
             Host.Answer<ExInputBox>(box => { box.input.Text = "WWWW"; box.ok.PerformClick(); });
             Host.Click(layer, Host.P + "ZhuShi", 300, 300);
             Host.Map.LeftLon += 20;
@@ -114,12 +113,8 @@ namespace Diamond14.Tests
             for (int x = 270; x < 330; x++)
                 for (int y = 280; y < 320; y++)
                     if (picture.GetPixel(x, y).R > 200 && picture.GetPixel(x, y).G < 80) red++;
-            Assert.True(red > 10);
 
             // the right button turns the text upright, then picks it along its own axis
-            TextProperty tp = null;
-            foreach (SymbolButton b in GlobalRes.AllMutualButtons)
-                if (b.ID == Host.P + "ZhuShi") tp = (TextProperty)b.property;
             tp.pTxtAngle = 90;
             Host.Mouse(layer, Host.P + "ZhuShi", 2, 0, 300, 300);
             Host.Map.ViewWidget.RefreshPainter();
@@ -130,6 +125,7 @@ namespace Diamond14.Tests
             TextSymbol ts = (TextSymbol)Host.Item<C_SurfacePlotSymbol>(layer, 0).data;
             tp.pTxtLock = false;
             tp.pTxtAngle = 0;
+            Assert.True(red > 10);
             Assert.Equal(90, ts.angle);
             Assert.Equal(Color.Blue, ts.color);
         }

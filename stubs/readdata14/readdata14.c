@@ -262,9 +262,7 @@ float *ReadMicapsData14(const char *filename, float **linesympt, float **closeco
                 fpush(&fill, code);
                 points(&fill, np);
                 fpush(&fill, num());
-                for (int c = 0; c < 3; c++) {
-                    for (int k = 0; k < 4; k++) fpush(&fill, num()); /* r g b a */
-                }
+                for (int c = 0; c < 12; c++) fpush(&fill, num()); /* 3 colours, r g b a each */
                 fpush(&fill, num());
                 fpush(&fill, num());
                 fpush(&fill, num());
