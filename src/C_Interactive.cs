@@ -2528,11 +2528,11 @@ namespace renvofen.micaps3
                                     {
                                         if (!PickCis.GlobalMicapsID.Contains("PolygonLine"))
                                         {
-                                            GlobalLineSymbol.ModifyOneContour((C_Map)map, (C_InteractiveSymbol_Base)PickCis, true);
+                                            GlobalLineSymbol.ModifyOneContour(map, PickCis, true);
                                         }
                                         else
                                         {
-                                            GlobalLineSymbol.ModifyOneContour((C_Map)map, (C_InteractiveSymbol_Base)PickCis, false);
+                                            GlobalLineSymbol.ModifyOneContour(map, PickCis, false);
                                         }
                                         GlobalLineSymbol.MousePool.count = 0;
                                         if (GlobalLineSymbol.PointNum == 0) return;
@@ -2577,11 +2577,11 @@ namespace renvofen.micaps3
                         {
                             if (!PickCis.GlobalMicapsID.Contains("PolygonLine"))
                             {
-                                GlobalLineSymbol.ModifyOneContour((C_Map)map, (C_InteractiveSymbol_Base)PickCis, true);
+                                GlobalLineSymbol.ModifyOneContour(map, PickCis, true);
                             }
                             else
                             {
-                                GlobalLineSymbol.ModifyOneContour((C_Map)map, (C_InteractiveSymbol_Base)PickCis, false);
+                                GlobalLineSymbol.ModifyOneContour(map, PickCis, false);
                             }
                             GlobalLineSymbol.MousePool.count = 0;
                             if (GlobalLineSymbol.PointNum == 0) return;
@@ -3947,9 +3947,9 @@ namespace renvofen.micaps3
         public event Confirmation OperationCompleted
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { this.an = ((Confirmation)System.Delegate.Combine((System.Delegate)this.an, (System.Delegate)value)); }
+            add { this.an += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { this.an = ((Confirmation)System.Delegate.Remove((System.Delegate)this.an, (System.Delegate)value)); }
+            remove { this.an -= value; }
         }
         public void Undo(UndoStruct us0)
         {
@@ -4028,7 +4028,7 @@ namespace renvofen.micaps3
                         float xt, yt;
                         map.ScrTY(ptf[0].X, ptf[0].Y, out xt, out yt);
                         pDC.DrawEllipse(pen,
-                            xt - size / 2, yt - size / 2, (float)size, (float)size);
+                            xt - size / 2, yt - size / 2, size, size);
                     }
                 }
             }

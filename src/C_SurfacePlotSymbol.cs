@@ -167,7 +167,7 @@ namespace renvofen.micaps3
             OPENGL.gl.PopMatrix();
             pDC.ShowWind(data, realX, realY, 1.1f, 1.1f, pen.Color, angle, onmap, 2);
 
-            float yy = 7 * width / (float)map.ScalefX;
+            float yy = 7 * width / map.ScalefX;
             PointF v;
             v = new PointF();
             v.X = (float)(realX + yy * Math.Cos(radian));
@@ -192,8 +192,8 @@ namespace renvofen.micaps3
             float y = cy;
             int id = 0;
             int len = p.Length;
-            float row = 12 / (float)map.ScalefX;
-            float width = 28 / (float)map.ScalefX;
+            float row = 12 / map.ScalefX;
+            float width = 28 / map.ScalefX;
             float n, m, a, b;
             PointF[] t;
             #region
@@ -231,7 +231,7 @@ namespace renvofen.micaps3
                     }
                 case MicapsCommonStrs.Symbol.ZhenYu:
                     {
-                        id = (byte)0x50; DrawWeather(pDC, x - row, y + row, id, pen);
+                        id = 0x50; DrawWeather(pDC, x - row, y + row, id, pen);
                         this.rectf = new RectangleF(x - row, y - row, width, width); return;
                     }
                 case MicapsCommonStrs.Symbol.QingDongYu:
@@ -241,7 +241,7 @@ namespace renvofen.micaps3
                     }
                 case MicapsCommonStrs.Symbol.DongYu:
                     {
-                        id = (byte)0x43; DrawWeather(pDC, x - row, y + row, id, pen);
+                        id = 0x43; DrawWeather(pDC, x - row, y + row, id, pen);
                         this.rectf = new RectangleF(x - row, y - row, width, width); return;
                     }
                 case MicapsCommonStrs.Symbol.YuXue:
@@ -272,7 +272,7 @@ namespace renvofen.micaps3
                     }
                 case MicapsCommonStrs.Symbol.ZhongXue:
                     {
-                        id = (byte)71;
+                        id = 71;
                         pen.Width = 2f;
                         if (this.selected)
                             pen.Color = Color.Goldenrod;
@@ -285,7 +285,7 @@ namespace renvofen.micaps3
                     }
                 case MicapsCommonStrs.Symbol.DaXue:
                     {
-                        id = (byte)73;
+                        id = 73;
                         pen.Width = 2f;
                         if (this.selected)
                             pen.Color = Color.Goldenrod;
@@ -298,7 +298,7 @@ namespace renvofen.micaps3
                     }
                 case MicapsCommonStrs.Symbol.BaoXue:
                     {
-                        id = (byte)75;
+                        id = 75;
                         pen.Width = 2f;
                         if (this.selected)
                             pen.Color = Color.Goldenrod;
@@ -311,7 +311,7 @@ namespace renvofen.micaps3
                     }
                 case MicapsCommonStrs.Symbol.ZhenXue:
                     {
-                        id = (byte)85;
+                        id = 85;
                         pen.Width = 2f;
                         if (this.selected)
                             pen.Color = Color.Goldenrod;
@@ -324,17 +324,17 @@ namespace renvofen.micaps3
                     }
                 case MicapsCommonStrs.Symbol.FuChen:
                     {
-                        id = (byte)0x06; DrawWeather(pDC, x - row, y + row, id, pen);
+                        id = 0x06; DrawWeather(pDC, x - row, y + row, id, pen);
                         this.rectf = new RectangleF(x - row, y - row, width, width); return;
                     }
                 case MicapsCommonStrs.Symbol.YangSha:
                     {
-                        id = (byte)0x07; DrawWeather(pDC, x - row, y + row, id, pen);
+                        id = 0x07; DrawWeather(pDC, x - row, y + row, id, pen);
                         this.rectf = new RectangleF(x - row, y - row, width, width); return;
                     }
                 case MicapsCommonStrs.Symbol.QiangShaBao:
                     {
-                        id = (byte)ID_MICAPS_WIND_08; DrawWeather(pDC, x - row, y + row, id, pen);
+                        id = ID_MICAPS_WIND_08; DrawWeather(pDC, x - row, y + row, id, pen);
                         this.rectf = new RectangleF(x - row, y - row, width, width); return;
                     }
                 case MicapsCommonStrs.Symbol.ShaBao:
@@ -349,31 +349,31 @@ namespace renvofen.micaps3
                     }
                 case MicapsCommonStrs.Symbol.DuoYun:
                     {
-                        id = (byte)0x04; DrawCloudAmount(pDC, x, y, id, pen);
+                        id = 0x04; DrawCloudAmount(pDC, x, y, id, pen);
                         this.rectf = new RectangleF(x - row, y - row, width, width); return;
                     }
                 case MicapsCommonStrs.Symbol.YingTian:
                     {
-                        id = (byte)0x08; DrawCloudAmount(pDC, x, y, id, pen);
+                        id = 0x08; DrawCloudAmount(pDC, x, y, id, pen);
                         this.rectf = new RectangleF(x - row, y - row, width, width); return;
                     }
                 case MicapsCommonStrs.Symbol.QingWu:
                     {
-                        id = (byte)10;
+                        id = 10;
                         DrawWeather(pDC, x - row, y + row, id, pen);
                         this.rectf = new RectangleF(x - row, y - row, width, width);
                         return;
                     }
                 case MicapsCommonStrs.Symbol.Wu:
                     {
-                        id = (byte)ID_MICAPS_YANGSHA;
+                        id = ID_MICAPS_YANGSHA;
                         DrawWeather(pDC, x - row, y + row, id, pen);
                         this.rectf = new RectangleF(x - row, y - row, width, width);
                         return;
                     }
                 case MicapsCommonStrs.Symbol.LeiBao:
                     {
-                        id = (byte)0x5f;
+                        id = 0x5f;
                         if (this.selected)
                             pen.Color = Color.Green;
                         else
@@ -385,15 +385,15 @@ namespace renvofen.micaps3
                     }
                 case MicapsCommonStrs.Symbol.BingBao:
                     {
-                        id = (byte)0x57;
+                        id = 0x57;
                         DrawWeather(pDC, x - row, y + row, id, pen);
                         this.rectf = new RectangleF(x - row, y - row, width, width); return;
                     }
                 case MicapsCommonStrs.Symbol.ShuangDong:
                     {
                         t = new PointF[4];
-                        m = 25 * this.scale / (float)map.ScalefX;
-                        a = -20 * this.scale / (float)map.ScalefX;
+                        m = 25 * this.scale / map.ScalefX;
+                        a = -20 * this.scale / map.ScalefX;
                         pen.Width = 2f;
                         t[0] = new PointF(x - m, y + a);
                         t[1] = new PointF(x + m, y + a);
@@ -422,10 +422,10 @@ namespace renvofen.micaps3
                             pen.Color = Color.FromArgb(170, 10, 170);
 
                         float g, r;
-                        g = 4 / (float)map.ScalefX;
-                        r = 4.475f / (float)map.ScalefX;
-                        float rr = 6 / (float)map.ScalefX;
-                        float rl = 12 / (float)map.ScalefX;
+                        g = 4 / map.ScalefX;
+                        r = 4.475f / map.ScalefX;
+                        float rr = 6 / map.ScalefX;
+                        float rl = 12 / map.ScalefX;
                         OPENGL.gl.PushMatrix();
                         OPENGL.gl.Translatef(2.2f / (2 * map.ScalefX), -2.2f / (2 * map.ScalefX), 0);
                         pDC.DrawEllipse(Color.DimGray, x, y, rr, rr, (int)pen.Width);
@@ -439,12 +439,12 @@ namespace renvofen.micaps3
                     }
                 case MicapsCommonStrs.Symbol.Yan:
                     {
-                        id = (byte)0x04; DrawWeather(pDC, x - row, y + row, id, pen);
+                        id = 0x04; DrawWeather(pDC, x - row, y + row, id, pen);
                         this.rectf = new RectangleF(x - row, y - row, 28, 28); return;
                     }
                 case MicapsCommonStrs.Symbol.Mai:
                     {
-                        id = (byte)0x05; DrawWeather(pDC, x - row, y + row, id, pen);
+                        id = 0x05; DrawWeather(pDC, x - row, y + row, id, pen);
                         this.rectf = new RectangleF(x - row, y - row, 28, 28); return;
                     }
                 case MicapsCommonStrs.Symbol.PointSign:
@@ -574,8 +574,8 @@ namespace renvofen.micaps3
             int i = 0;
             while ((pS[i, 0] != 0))
             {
-                x = (pS[i, 1] * bl) / (float)map.ScalefX;
-                y = -((float)pS[i, 2]) * bl / (float)map.ScalefX;
+                x = (pS[i, 1] * bl) / map.ScalefX;
+                y = -pS[i, 2] * bl / map.ScalefX;
                 switch (pS[i, 0])
                 {
                     case 888:
@@ -618,8 +618,8 @@ namespace renvofen.micaps3
             int i = 0;
             while ((pS[i, 0] != 0))
             {
-                x = (pS[i, 1] * scale) / (float)map.ScalefX;
-                y = -(pS[i, 2]) * scale / (float)map.ScalefX;
+                x = (pS[i, 1] * scale) / map.ScalefX;
+                y = -(pS[i, 2]) * scale / map.ScalefX;
                 switch (pS[i, 0])
                 {
                     case 888:
@@ -1934,7 +1934,7 @@ namespace renvofen.micaps3
             g.DrawLines(Color.Black, points, pen.Width);
             OPENGL.gl.PopMatrix();
             g.DrawLines(pen.Color, points, pen.Width);
-            float width = 18 * this.scale / (float)map.ScalefX;
+            float width = 18 * this.scale / map.ScalefX;
             this.rectf = new RectangleF(x - width, y - width, 2 * width, width * 2);
         }
         #endregion
@@ -1958,7 +1958,7 @@ namespace renvofen.micaps3
             OPENGL.gl.PopMatrix();
             g.ShowWind(20, x - row, y - col, 1f, 1f, pen.Color, 0f, true, 2);
             g.ShowWind(20, x + row, y + col, 1f, 1f, pen.Color, 180f, true, 2);
-            float width = 28 * this.scale / (float)map.ScalefX;
+            float width = 28 * this.scale / map.ScalefX;
 
             this.rectf = new RectangleF(x - width, y - width, 2 * width, width * 2);
         }

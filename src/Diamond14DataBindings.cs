@@ -57,9 +57,9 @@ namespace renvofen.micaps3
 
             obj.PostCreatedAction();
 
-            result.Load(file, (Stream)null);
+            result.Load(file, null);
 
-            ((Layer)result).LayerName = obj.Description(); // Get the new layers name
+            result.LayerName = obj.Description(); // Get the new layers name
             return result;
         }
 

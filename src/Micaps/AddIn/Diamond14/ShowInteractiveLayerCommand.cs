@@ -46,7 +46,7 @@ namespace Micaps.AddIn.Diamond14
 			
 			//通过MessageProcesser向图形数据列表发送信息，添加新图层
 			ChartMessageData messagedata = new ChartMessageData();
-			messagedata.Chart = (C_ChartBase)lay;
+			messagedata.Chart = lay;
 			messagedata.ToolBoxID = "Default";
 		
 			MessageBody mbody = new MessageBody();
