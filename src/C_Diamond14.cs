@@ -329,8 +329,6 @@ namespace renvofen.micaps3
         // 根据时间修改文件名
         public override string getFilenameByTimeInterval(string fullPathFile, int prevOrNext, DateTime specialTime, out double realInterval)
         {
-            DateTime InvalidTime = new DateTime(1, 1, 1, 0, 0, 0);
-            specialTime = InvalidTime;
             realInterval = 0;
             return "not implemented";
         }

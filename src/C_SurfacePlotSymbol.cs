@@ -191,7 +191,6 @@ namespace renvofen.micaps3
             float x = cx;
             float y = cy;
             int id = 0;
-            int len = p.Length;
             float row = 12 / map.ScalefX;
             float width = 28 / map.ScalefX;
             float n, m, a, b;
@@ -1866,7 +1865,6 @@ namespace renvofen.micaps3
             }
             else if (GlobalMicapsID == MicapsCommonStrs.Symbol.ForwardSideA || GlobalMicapsID == MicapsCommonStrs.Symbol.ForwardSideB || GlobalMicapsID == MicapsCommonStrs.Symbol.ForwardSideC || GlobalMicapsID == MicapsCommonStrs.Symbol.ForwardSideD)
             {
-                textsymbol = this.data as TextSymbol;
                 DrawText(g, onMem);
             }
             else
@@ -2256,10 +2254,6 @@ namespace renvofen.micaps3
                     #endregion
                     #region 文字处理 文字框选
                     TextSymbol symbol = this.data as TextSymbol;
-                    float width;
-                    float height;
-                    width = this.rectf.Width / (2.0f * map.ScalefX);
-                    height = this.rectf.Height / (2.0f * map.ScalefX);
                     float cx, cy;
                     if (!symbol.byScreenFrame)
                     {
@@ -2310,7 +2304,6 @@ namespace renvofen.micaps3
                             {
                                 float pixcx, pixcy;
                                 map.ScrTY(symbol.postion.X, symbol.postion.Y, out pixcx, out pixcy);
-                                System.Drawing.Rectangle sz = canvas.MeasureString(symbol.text, symbol.font);
                                 pixcx = pixcx + map.ScrLeftBlank;
                                 pixcy = pixcy + map.ScrTopBlank;
                                 float px, py, rx, ry;
@@ -2318,12 +2311,10 @@ namespace renvofen.micaps3
                                 py = (int)(this.rectf.Width * (float)Math.Sin(symbol.angle * Math.PI / 180.0f) / 2.0f + pixcy);
                                 rx = (int)(pixcx + this.rectf.Width * (float)Math.Cos(-symbol.angle * Math.PI / 180.0f) / 2.0f);
                                 ry = (int)(pixcy + this.rectf.Width * (float)Math.Sin(-symbol.angle * Math.PI / 180.0f) / 2.0f);
-                                float lastx, lasty;
                                 pixcx = rx;
                                 pixcy = ry;
                                 float distance = (float)Math.Abs((((double)x - pixcx) * (py - pixcy) - ((double)y - pixcy) * (px - pixcx)) / Math.Sqrt((px - pixcx) * (px - pixcx) + (py - pixcy) * (py - pixcy)) / 2);
                                 float normal = (((float)x - pixcx) * (px - pixcx) + ((float)y - pixcy) * (py - pixcy)) / (float)Math.Sqrt((double)(px - pixcx) * (px - pixcx) + (py - pixcy) * (py - pixcy));
-                                float scale = (float)Math.Sqrt((px - pixcx) * (px - pixcx) + (py - pixcy) * (py - pixcy));
                                 //#必须绘制
                                 if ((normal) > 0 && (normal) < this.rectf.Width && (distance) < (this.rectf.Height / 3))
                                 {
@@ -2364,8 +2355,6 @@ namespace renvofen.micaps3
                     {
                         if (symbol.angle == 0)
                         {
-                            cx = symbol.postion.X;
-                            cy = symbol.postion.Y;
                             if (this.rectf.Contains(x, y) || this.selectedLock)
                             {
                                 if (!this.selected)
@@ -2414,19 +2403,12 @@ namespace renvofen.micaps3
                             py = (int)(this.rectf.Width * (float)Math.Sin(symbol.angle * Math.PI / 180.0f) / 2.0f + cy);
                             rx = (int)(cx + this.rectf.Width * (float)Math.Cos(-symbol.angle * Math.PI / 180.0f) / 2.0f);
                             ry = (int)(cy + this.rectf.Width * (float)Math.Sin(-symbol.angle * Math.PI / 180.0f) / 2.0f);
-                            float lastx, lasty;
                             cx = rx;
                             cy = ry;
 
-                            float unx, uny, unrx, unry;
-                            map.RevScrTY(px, py, out unx, out uny);
-                            map.MemTY(unx, uny, out lastx, out lasty);
-                            map.RevScrTY(rx, ry, out unrx, out unry);
-                            map.MemTY(unrx, unry, out unrx, out unry);
                             canvas.Flush();
                             float distance = (float)Math.Abs((((double)x - cx) * (py - cy) - ((double)y - cy) * (px - cx)) / Math.Sqrt((px - cx) * (px - cx) + (py - cy) * (py - cy)) / 2);
                             float normal = (((float)x - cx) * (px - cx) + ((float)y - cy) * (py - cy)) / (float)Math.Sqrt((double)(px - cx) * (px - cx) + (py - cy) * (py - cy));
-                            float scale = (float)Math.Sqrt((px - cx) * (px - cx) + (py - cy) * (py - cy));
                             if ((normal) > 0 && (normal) < this.rectf.Width && (distance) < (this.rectf.Height / 3))
                             {
                                 if (!this.selected)

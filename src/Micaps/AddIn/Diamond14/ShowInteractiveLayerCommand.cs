@@ -178,9 +178,6 @@ namespace renvofen.micaps3
 				}
 			}
 			Bitmap img;
-			Rectangle rect=e.Bounds;
-			int w=rect.Width;
-			int h=e.Bounds.Height;
 			img=new Bitmap(strval);
 			e.Graphics.DrawImage(img,e.Bounds);
 			img.Dispose();
