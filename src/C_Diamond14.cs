@@ -763,7 +763,7 @@ namespace renvofen.micaps3
             PointF[] p;
             PointF[] p2;
             PointF[] s;
-            LineSimpleProp limeprop = null;
+            LineSimpleProp lineprop = null;
 
             isoline.readMicaps4 = false;
 
@@ -851,19 +851,19 @@ namespace renvofen.micaps3
                 num = (int)linesympt[pos++];		//	对象个数
                 for (i = 0; i < num; i++)
                 {
-                    limeprop = new LineSimpleProp();
+                    lineprop = new LineSimpleProp();
                     int ptNum = (int)linesympt[pos++];	//	点数
                     int type_code = (int)linesympt[pos++];		//	类型
-                    limeprop.linewidth = (int)linesympt[pos++];
-                    limeprop.linecolor = Color.Brown;
-                    if (type_code == 1102) limeprop.linecolor = System.Drawing.Color.Blue;
+                    lineprop.linewidth = (int)linesympt[pos++];
+                    lineprop.linecolor = Color.Brown;
+                    if (type_code == 1102) lineprop.linecolor = System.Drawing.Color.Blue;
                     s = new PointF[ptNum];
                     for (n = 0; n < ptNum; n++)
                     {
                         s[n].X = linesympt[pos++];	//	点坐标
                         s[n].Y = linesympt[pos++];	//	点坐标
                     }
-                    symbols.ReadLineSymbol14(type_code, s, limeprop, 0, "", 0, null);
+                    symbols.ReadLineSymbol14(type_code, s, lineprop, 0, "", 0, null);
                 }	//	end of num
             }
 
@@ -1128,7 +1128,7 @@ namespace renvofen.micaps3
             {
                 num = (int)region[pos++];		//	对象个数
 
-                limeprop = new LineSimpleProp();
+                lineprop = new LineSimpleProp();
                 for (n = 0; n < num; n++)
                 {
 
@@ -1141,9 +1141,9 @@ namespace renvofen.micaps3
                         s[m].X = region[pos++];	//	点坐标
                         s[m].Y = region[pos++];	//	点坐标
                     }
-                    limeprop = null;
+                    lineprop = null;
                     //读入没有标记的带属性的微块
-                    symbols.ReadLineSymbol14(type_code, s, limeprop, 0, "", 0, null);
+                    symbols.ReadLineSymbol14(type_code, s, lineprop, 0, "", 0, null);
                 }	//	end of num
             }
             pos = 0;
@@ -1259,11 +1259,11 @@ namespace renvofen.micaps3
                     int ptNum = (int)swp[pos++];	//	点数
                     int type_code = (int)swp[pos++];	//	类型
                     s = new PointF[ptNum];
-                    limeprop = new LineSimpleProp();
-                    limeprop.linewidth = (int)swp[pos++];
-                    limeprop.linetype = (basic.OPENGL.Entities.LineType)(int)swp[pos++];
-                    limeprop.linecolor = Color.FromArgb((int)swp[pos++], (int)swp[pos++], (int)swp[pos++], (int)swp[pos++]);
-                    limeprop.bIsShadow = Convert.ToBoolean(swp[pos++]);
+                    lineprop = new LineSimpleProp();
+                    lineprop.linewidth = (int)swp[pos++];
+                    lineprop.linetype = (basic.OPENGL.Entities.LineType)(int)swp[pos++];
+                    lineprop.linecolor = Color.FromArgb((int)swp[pos++], (int)swp[pos++], (int)swp[pos++], (int)swp[pos++]);
+                    lineprop.bIsShadow = Convert.ToBoolean(swp[pos++]);
                     for (int m = 0; m < ptNum; m++)
                     {
                         s[m].X = swp[pos++];	//	点坐标
@@ -1285,7 +1285,7 @@ namespace renvofen.micaps3
                             labelPts[m].Y = swp[pos++];	//	点坐标
                         }
                     }
-                    symbols.ReadLineSymbol14(type_code, s, limeprop, slen, strText, labelPtNum, labelPts);
+                    symbols.ReadLineSymbol14(type_code, s, lineprop, slen, strText, labelPtNum, labelPts);
                 }	//	end of num
             }
         }

@@ -3116,42 +3116,42 @@ namespace renvofen.micaps3
         public void SaveXmlMicaps14(XmlDocument xmlDoc, int state)
         {
             XmlElement root = (XmlElement)xmlDoc.ChildNodes[0].ChildNodes[1];
-            int num = 0;
-            int num1 = 0;
-            int num2 = 0;
-            int num3 = 0;
+            int symbolNum = 0;
+            int lineSymbolNum = 0;
+            int fillAreaNum = 0;
+            int weatherRegionNum = 0;
             string temp;
             for (int k = 0; k < items.Count; k++)
             {
                 temp = items[k].ToString();
                 if (temp.Contains("SurfacePlotSymbol"))
                 {
-                    num++;
+                    symbolNum++;
                 }
                 if (temp.Contains("LineSymbol"))
                 {
                     temp = ((C_LineSymbol)items[k]).GlobalMicapsID;
                     if (!temp.Contains("FillArea"))
                     {
-                        num1++;
+                        lineSymbolNum++;
                     }
                     else
                     {
                         int fil = ((LineFillArea)((C_LineSymbol)items[k]).dataProperty).filltype;
                         if (fil == 4)
                         {
-                            num3++;
+                            weatherRegionNum++;
                         }
                         else
                         {
-                            num2++;
+                            fillAreaNum++;
                         }
                     }
                 }
             }
             if (state == 0)
             {
-                if (num != 0)
+                if (symbolNum != 0)
                 {
                     XmlElement NODE_SYMBOLS = xmlDoc.CreateElement("", "SYMBOLS", "");
                     root.AppendChild(NODE_SYMBOLS);
@@ -3165,7 +3165,7 @@ namespace renvofen.micaps3
                         }
                     }
                 }
-                if (num1 != 0)
+                if (lineSymbolNum != 0)
                 {
                     XmlElement NODE_LINES_SYMBOL = xmlDoc.CreateElement("", "LINES_SYMBOL", "");
                     root.AppendChild(NODE_LINES_SYMBOL);
@@ -3184,12 +3184,12 @@ namespace renvofen.micaps3
 
         public void SaveMicaps14(System.IO.StreamWriter sw, int state)
         {
-            int num = 0;
-            int num1 = 0;
-            int num2 = 0;
-            int num3 = 0;
-            int num4 = 0;
-            int num5 = 0;
+            int symbolNum = 0;
+            int lineSymbolNum = 0;
+            int fillAreaNum = 0;
+            int noteNum = 0;
+            int propLineNum = 0;
+            int weatherRegionNum = 0;
             string temp;
             string name;
             for (int k = 0; k < items.Count; k++)
@@ -3197,11 +3197,11 @@ namespace renvofen.micaps3
                 temp = items[k].ToString();
                 if (temp.Contains("SurfacePlotSymbol"))
                 {
-                    num++;
+                    symbolNum++;
                     name = ((C_SurfacePlotSymbol)items[k]).GlobalMicapsID;
                     if (name.Contains("ZhuShi"))
                     {
-                        num3++;
+                        noteNum++;
                     }
                 }
                 if (temp.Contains("LineSymbol"))
@@ -3211,11 +3211,11 @@ namespace renvofen.micaps3
                     {
                         if (!name.Contains("Arrowhead") && !name.Contains("Strong") && !name.Contains("ShuangShiXian"))
                         {
-                            num1++;
+                            lineSymbolNum++;
                         }
                         if (name.Contains("CaoXian") || name.Contains("PolygonLine") || name.Contains("Arrowhead") || name.Contains("Strong") || name.Contains("ShuangShiXian"))
                         {
-                            num4++;
+                            propLineNum++;
                         }
                     }
                     else
@@ -3223,20 +3223,20 @@ namespace renvofen.micaps3
                         int fil = ((LineFillArea)((C_LineSymbol)items[k]).dataProperty).filltype;
                         if (fil == 4)
                         {
-                            num5++;
+                            weatherRegionNum++;
                         }
                         else
                         {
-                            num2++;
+                            fillAreaNum++;
                         }
                     }
                 }
             }
             if (state == 0)
             {
-                if (num1 != 0)
+                if (lineSymbolNum != 0)
                 {
-                    sw.WriteLine("LINES_SYMBOL: {0} ", num1);
+                    sw.WriteLine("LINES_SYMBOL: {0} ", lineSymbolNum);
                     for (int i = 0; i < this.items.Count; i++)
                     {
                         temp = items[i].ToString();
@@ -3255,9 +3255,9 @@ namespace renvofen.micaps3
                 {
                     sw.WriteLine("LINES_SYMBOL:  0 ");
                 }
-                if (num != 0)
+                if (symbolNum != 0)
                 {
-                    sw.WriteLine("SYMBOLS: {0} ", num);
+                    sw.WriteLine("SYMBOLS: {0} ", symbolNum);
                     for (int i = 0; i < this.items.Count; i++)
                     {
                         temp = items[i].ToString();
@@ -3275,9 +3275,9 @@ namespace renvofen.micaps3
             }
             if (state == 1)
             {
-                if (num5 != 0)
+                if (weatherRegionNum != 0)
                 {
-                    sw.WriteLine("WEATHER_REGION: {0} ", num5);
+                    sw.WriteLine("WEATHER_REGION: {0} ", weatherRegionNum);
                     for (int i = 0; i < this.items.Count; i++)
                     {
                         temp = items[i].ToString();
@@ -3303,9 +3303,9 @@ namespace renvofen.micaps3
             }
             else if (state == 2)
             {
-                if (num2 != 0)
+                if (fillAreaNum != 0)
                 {
-                    sw.WriteLine("FILLAREA: {0} ", num2);
+                    sw.WriteLine("FILLAREA: {0} ", fillAreaNum);
                     for (int i = 0; i < this.items.Count; i++)
                     {
                         temp = items[i].ToString();
@@ -3331,9 +3331,9 @@ namespace renvofen.micaps3
             }
             else if (state == 3)
             {
-                if (num3 != 0)
+                if (noteNum != 0)
                 {
-                    sw.WriteLine("NOTES_SYMBOL: {0} ", num3);
+                    sw.WriteLine("NOTES_SYMBOL: {0} ", noteNum);
                     for (int i = 0; i < this.items.Count; i++)
                     {
                         temp = items[i].ToString();
@@ -3355,9 +3355,9 @@ namespace renvofen.micaps3
             }
             else if (state == 4)
             {
-                if (num4 != 0)
+                if (propLineNum != 0)
                 {
-                    sw.WriteLine("WithProp_LINESYMBOLS: {0} ", num4);
+                    sw.WriteLine("WithProp_LINESYMBOLS: {0} ", propLineNum);
                     for (int i = 0; i < this.items.Count; i++)
                     {
                         temp = items[i].ToString();

@@ -31,16 +31,16 @@ namespace Micaps.Host
 
     public class MainForm : Form
     {
-        private const string P = "RENVOFEN_MICAPS3_INTERACTIVE_";
+        private const string ToolPrefix = "RENVOFEN_MICAPS3_INTERACTIVE_";
         // tools the layer handles beside the add-in's buttons
         private static readonly string[] MoreTools = {
-            "RENVOFEN_MICAPS3_MAIN_PAN", "RENVOFEN_MICAPS3_MAIN_CUT", P + "NUMFeng", P + "PolygonLine",
-            P + "Past12hLengFengM", P + "Past12hNuanFengM", P + "NuanShiFengM", P + "BaoFENGXueStrong",
-            P + "HollowCirPtStrong", P + "SolidCirPtStrong", P + "HollowCirDashDotStrong", P + "SolidCirDashDotStrong",
-            P + "CirDotStrong", P + "SquareDotStrong", P + "SpaceMarkStrong", P + "FlexStrong", P + "ArcStrong",
-            P + "24hBianGaoStrong", P + "24hBianWenStrong", P + "WenDuCaoStrong", P + "QJiangWenStrong", P + "GanShiSheStrong",
-            P + "ModifyLineWidth", P + "ModifyLineType", P + "ModifyLineColor", P + "ModifyLineAllProp",
-            P + "ModifyFontSize", P + "ModifyFontColor", P + "ModifyFontAllProp", P + "CreatGrid" };
+            "RENVOFEN_MICAPS3_MAIN_PAN", "RENVOFEN_MICAPS3_MAIN_CUT", ToolPrefix + "NUMFeng", ToolPrefix + "PolygonLine",
+            ToolPrefix + "Past12hLengFengM", ToolPrefix + "Past12hNuanFengM", ToolPrefix + "NuanShiFengM", ToolPrefix + "BaoFENGXueStrong",
+            ToolPrefix + "HollowCirPtStrong", ToolPrefix + "SolidCirPtStrong", ToolPrefix + "HollowCirDashDotStrong", ToolPrefix + "SolidCirDashDotStrong",
+            ToolPrefix + "CirDotStrong", ToolPrefix + "SquareDotStrong", ToolPrefix + "SpaceMarkStrong", ToolPrefix + "FlexStrong", ToolPrefix + "ArcStrong",
+            ToolPrefix + "24hBianGaoStrong", ToolPrefix + "24hBianWenStrong", ToolPrefix + "WenDuCaoStrong", ToolPrefix + "QJiangWenStrong", ToolPrefix + "GanShiSheStrong",
+            ToolPrefix + "ModifyLineWidth", ToolPrefix + "ModifyLineType", ToolPrefix + "ModifyLineColor", ToolPrefix + "ModifyLineAllProp",
+            ToolPrefix + "ModifyFontSize", ToolPrefix + "ModifyFontColor", ToolPrefix + "ModifyFontAllProp", ToolPrefix + "CreatGrid" };
         private ILayerDisplayBinding binding = AddInTree.Diamond14Binding();
         private ListBox tools = new ListBox();
         private PropertyGrid grid = new PropertyGrid();
@@ -67,7 +67,7 @@ namespace Micaps.Host
             foreach (SymbolButton b in GlobalRes.AllMutualButtons)
                 if (!b.ID.EndsWith("_NULL") && !ids.Contains(b.ID)) ids.Add(b.ID);
             ids.AddRange(MoreTools);
-            foreach (string id in ids) tools.Items.Add(id.Replace(P, ""));
+            foreach (string id in ids) tools.Items.Add(id.Replace(ToolPrefix, ""));
             tools.SelectedIndexChanged += delegate
             {
                 string id = (string)ids[tools.SelectedIndex];
