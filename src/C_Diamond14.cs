@@ -630,7 +630,7 @@ namespace renvofen.micaps3
                     int type_code = Convert.ToInt16(geo.SelectSingleNode("Code").InnerText);
                     line_prop.linewidth = Convert.ToInt16(geo.SelectSingleNode("Style/LineStyle/width").InnerText);
                     line_prop.linecolor = Color.FromName(geo.SelectSingleNode("Style/LineStyle/color").InnerText);
-                    if (type_code == 1102) line_prop.linecolor = System.Drawing.Color.Blue;
+                    if (type_code == C_Interactive.ID_MICAPS_SHUANGSHIXIAN) line_prop.linecolor = System.Drawing.Color.Blue;
                     string[] temp = geo.SelectSingleNode("LineString/coordinates").InnerText.Replace("\r\n", "").Trim().Split(' ');
                     int PtNum = temp.Length;
                     System.Drawing.PointF[] points = new System.Drawing.PointF[PtNum];
@@ -856,7 +856,7 @@ namespace renvofen.micaps3
                     int type_code = (int)linesympt[pos++];		//	类型
                     lineprop.linewidth = (int)linesympt[pos++];
                     lineprop.linecolor = Color.Brown;
-                    if (type_code == 1102) lineprop.linecolor = System.Drawing.Color.Blue;
+                    if (type_code == C_Interactive.ID_MICAPS_SHUANGSHIXIAN) lineprop.linecolor = System.Drawing.Color.Blue;
                     s = new PointF[ptNum];
                     for (n = 0; n < ptNum; n++)
                     {

@@ -3138,7 +3138,7 @@ namespace renvofen.micaps3
                     else
                     {
                         int fil = ((LineFillArea)((C_LineSymbol)items[k]).dataProperty).filltype;
-                        if (fil == 4)
+                        if (fil == (int)FillAreaStyle.weatherFillArea)
                         {
                             weatherRegionNum++;
                         }
@@ -3221,7 +3221,7 @@ namespace renvofen.micaps3
                     else
                     {
                         int fil = ((LineFillArea)((C_LineSymbol)items[k]).dataProperty).filltype;
-                        if (fil == 4)
+                        if (fil == (int)FillAreaStyle.weatherFillArea)
                         {
                             weatherRegionNum++;
                         }
@@ -3287,7 +3287,7 @@ namespace renvofen.micaps3
                             if (name.Contains("FillArea"))
                             {
                                 int fil = ((LineFillArea)((C_LineSymbol)items[i]).dataProperty).filltype;
-                                if (fil == 4)
+                                if (fil == (int)FillAreaStyle.weatherFillArea)
                                 {
                                     C_InteractiveSymbol_Base cis = (items[i] as C_InteractiveSymbol_Base);
                                     cis.SaveMicaps14(sw, 0);
@@ -3315,7 +3315,7 @@ namespace renvofen.micaps3
                             if (name.Contains("FillArea"))
                             {
                                 int fil = ((LineFillArea)((C_LineSymbol)items[i]).dataProperty).filltype;
-                                if (fil != 4)
+                                if (fil != (int)FillAreaStyle.weatherFillArea)
                                 {
                                     C_InteractiveSymbol_Base cis = (items[i] as C_InteractiveSymbol_Base);
                                     cis.SaveMicaps14(sw, 0);
@@ -3538,28 +3538,28 @@ namespace renvofen.micaps3
                 lfa.linecolor = Color.Blue;
                 if (id > 2000 && id < 2040)
                 {
-                    lfa.filltype = 4;
+                    lfa.filltype = (int)FillAreaStyle.weatherFillArea;
                     id -= 2000;
-                    if (id == 1) lfa.qxfillpattern = 0;
-                    else if (id == 2) lfa.qxfillpattern = 1;
-                    else if (id == 4) lfa.qxfillpattern = 2;
-                    else if (id == 8) lfa.qxfillpattern = 3;
-                    else if (id == 16) lfa.qxfillpattern = 4;
-                    else lfa.qxfillpattern = 5;
+                    if (id == 1) lfa.qxfillpattern = (int)QXFillType.RainArea;
+                    else if (id == 2) lfa.qxfillpattern = (int)QXFillType.SnowArea;
+                    else if (id == 4) lfa.qxfillpattern = (int)QXFillType.thunderstorm;
+                    else if (id == 8) lfa.qxfillpattern = (int)QXFillType.brumeArea;
+                    else if (id == 16) lfa.qxfillpattern = (int)QXFillType.galeArea;
+                    else lfa.qxfillpattern = (int)QXFillType.sandstormArea;
 
                     lfa.linecolor = Color.Blue;
                     lfa.forecolor = Color.Green;
-                    if (lfa.qxfillpattern == 0)
+                    if (lfa.qxfillpattern == (int)QXFillType.RainArea)
                         lfa.forecolor = Color.FromArgb(150, 30, 144, 255);
-                    else if (lfa.qxfillpattern == 1)
+                    else if (lfa.qxfillpattern == (int)QXFillType.SnowArea)
                         lfa.forecolor = Color.FromArgb(150, 135, 206, 235);
-                    else if (lfa.qxfillpattern == 2)
+                    else if (lfa.qxfillpattern == (int)QXFillType.thunderstorm)
                         lfa.forecolor = Color.FromArgb(150, 147, 112, 215);
-                    else if (lfa.qxfillpattern == 3)
+                    else if (lfa.qxfillpattern == (int)QXFillType.brumeArea)
                         lfa.forecolor = Color.FromArgb(150, 169, 169, 169);
-                    else if (lfa.qxfillpattern == 4)
+                    else if (lfa.qxfillpattern == (int)QXFillType.galeArea)
                         lfa.forecolor = Color.FromArgb(150, 255, 215, 0);
-                    else if (lfa.qxfillpattern == 5)
+                    else if (lfa.qxfillpattern == (int)QXFillType.sandstormArea)
                         lfa.forecolor = Color.FromArgb(150, 182, 57, 16);
                 }
                 tmppataColor = lfa.linecolor;

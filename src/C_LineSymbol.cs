@@ -395,16 +395,16 @@ namespace renvofen.micaps3
         {
             switch (lfa.filltype)
             {
-                case 1:
+                case (int)FillAreaStyle.Color_Fill:
                     g.FillPolygon(lfa.forecolor, pts);
                     break;
-                case 2:
+                case (int)FillAreaStyle.Hatch_Pattern:
                     g.FillPolygon(lfa.hstyle, lfa.forecolor, lfa.backcolor, pts);
                     break;
-                case 3:
+                case (int)FillAreaStyle.ColorLinearGradualChange:
                     g.FillPolygon(lfa.forecolor, lfa.backcolor, lfa.angle, pts);
                     break;
-                case 4:
+                case (int)FillAreaStyle.weatherFillArea:
                     {
                         HatchStyle[] patterns = { HatchStyle.SmallConfetti, HatchStyle.Percent10, HatchStyle.ZigZag, HatchStyle.Horizontal, HatchStyle.Wave, HatchStyle.Sphere };
                         g.FillPolygon(lfa.forecolor, pts);
@@ -413,7 +413,7 @@ namespace renvofen.micaps3
                         break;
                     }
             }
-            if (lfa.IsDrawFrame || lfa.filltype == 0 || mark)
+            if (lfa.IsDrawFrame || lfa.filltype == (int)FillAreaStyle.No_Fill || mark)
                 g.DrawLines(frameColor, Close(pts), Math.Max(lfa.linewidth, 1), (LineType)lfa.linetype);
         }
         #endregion
@@ -531,7 +531,7 @@ namespace renvofen.micaps3
                 case "RENVOFEN_MICAPS3_INTERACTIVE_Arrowhead": return C_Interactive.ID_MICAPS_ARROWHEAD0 + ((LineArrowhead)dataProperty).arrowtype;
                 case "RENVOFEN_MICAPS3_INTERACTIVE_FillArea":
                     //气象填充区：雨、雪、雷暴、雾、大风、沙暴为1、2、4、8、16、32
-                    if (((LineFillArea)dataProperty).filltype == 4)
+                    if (((LineFillArea)dataProperty).filltype == (int)FillAreaStyle.weatherFillArea)
                         return 1 << ((LineFillArea)dataProperty).qxfillpattern;
                     return C_Interactive.ID_MICAPS_FillArea;
                 default:
@@ -561,7 +561,7 @@ namespace renvofen.micaps3
             {
                 sw.Write("{0} {1}", code, p.Length);
                 WritePoints(sw, p, p.Length);
-                if (lfa.filltype != 4)
+                if (lfa.filltype != (int)FillAreaStyle.weatherFillArea)
                     sw.WriteLine("{0} {1} {2} {3} {4} {5} {6}", lfa.filltype, Rgba(lfa.linecolor), Rgba(lfa.forecolor), Rgba(lfa.backcolor),
                         lfa.angle, (int)lfa.hstyle, lfa.IsDrawFrame ? 1 : 0);
                 return;

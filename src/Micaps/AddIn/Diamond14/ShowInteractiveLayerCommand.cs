@@ -398,7 +398,7 @@ namespace renvofen.micaps3
 				{
 					strqxfilltypeselect = value;
 					qxfillpattern=(QXFillType)n;
-					strFillAreaStyle = ListDataFillAreaStyle.strFillAreaStyleName[4];
+					strFillAreaStyle = ListDataFillAreaStyle.strFillAreaStyleName[(int)FillAreaStyle.weatherFillArea];
 				}
 			}
 		}
